@@ -1,0 +1,31 @@
+namespace Gnome {
+
+	using System;
+	using System.Runtime.InteropServices;
+
+/// <summary>
+/// Attribute carrying the native GType of save styles, looked up once per process from gnomeui-2.
+/// </summary>
+internal class SaveStyleAttribute : GLib.GTypeTypeAttribute {
+	[DllImport("gnomeui-2", CallingConvention = CallingConvention.Cdecl)]
+	static extern IntPtr gnome_save_style_get_type();
+
+	public SaveStyleAttribute () {}
+
+	public static new GLib.GType GType { 
+		get {
+		    return _gtype;
+		}
+	}
+
+    public override GLib.GType Type 
+    {
+		get {
+		    return _gtype;
+		}
+    }
+    /// <summary>
+    /// Static initializer calls the native getter exactly once.
+    /// </summary>
+    static GLib.GType _gtype = new GLib.GType (gnome_save_style_get_type()); }
+}
