@@ -1,0 +1,27 @@
+# Builds both libraries, the libgnomeui-2 stand-in, the examples and the tests into build/.
+MCS = mcs -nologo -nowarn:109,612,618
+GTK_SHARP = $(shell pkg-config --libs gtk-sharp-2.0)
+NUNIT = -r:$(shell pkg-config --variable=pkglibdir nunit)/nunit.framework-2.6.3/nunit.framework.dll
+B = build
+
+all: $(B)/Gnome.dll $(B)/Vte.dll
+
+$(B):
+	mkdir -p $@
+
+$(B)/Gnome.dll: $(wildcard 001_Gnome/src/*.cs) | $(B)
+	$(MCS) -target:library -out:$@ $(GTK_SHARP) $^
+
+$(B)/Vte.dll: $(wildcard 002_Vte/src/*/*.cs) | $(B)
+	$(MCS) -target:library -out:$@ $(GTK_SHARP) $^
+
+$(B)/Tests.dll: $(wildcard tests/*.cs) $(B)/Gnome.dll $(B)/Vte.dll
+	$(MCS) -target:library -out:$@ $(GTK_SHARP) $(NUNIT) -r:$(B)/Gnome.dll -r:$(B)/Vte.dll $(wildcard tests/*.cs)
+
+check: all $(B)/Tests.dll
+	cd $(B) && xvfb-run -a nunit-console -nologo -noshadow -nothread -domain:None -noresult Tests.dll
+
+clean:
+	rm -rf $(B)
+
+.PHONY: all check clean
