@@ -4,7 +4,7 @@ GTK_SHARP = $(shell pkg-config --libs gtk-sharp-2.0)
 NUNIT = -r:$(shell pkg-config --variable=pkglibdir nunit)/nunit.framework-2.6.3/nunit.framework.dll
 B = build
 
-all: $(B)/Gnome.dll $(B)/Vte.dll
+all: $(B)/Gnome.dll $(B)/libgnomeui-2.so $(B)/Vte.dll
 
 $(B):
 	mkdir -p $@
@@ -12,8 +12,18 @@ $(B):
 $(B)/Gnome.dll: $(wildcard 001_Gnome/src/*.cs) | $(B)
 	$(MCS) -target:library -out:$@ $(GTK_SHARP) $^
 
+$(B)/libgnomeui-2.so: stubs/gnome-password-dialog.c | $(B)
+	gcc -shared -fPIC -Wall -Wno-deprecated-declarations -o $@ $< $(shell pkg-config --cflags --libs gtk+-2.0)
+
 $(B)/Vte.dll: $(wildcard 002_Vte/src/*/*.cs) | $(B)
 	$(MCS) -target:library -out:$@ $(GTK_SHARP) $^
+
+$(B)/PasswordDialogExample.exe: examples/PasswordDialogExample.cs $(B)/Gnome.dll $(B)/libgnomeui-2.so
+	$(MCS) -out:$@ $(GTK_SHARP) -r:$(B)/Gnome.dll $<
+
+# Runs the password dialog example on the current display.
+run-gnome-example: $(B)/PasswordDialogExample.exe
+	cd $(B) && mono PasswordDialogExample.exe
 
 $(B)/Tests.dll: $(wildcard tests/*.cs) $(B)/Gnome.dll $(B)/Vte.dll
 	$(MCS) -target:library -out:$@ $(GTK_SHARP) $(NUNIT) -r:$(B)/Gnome.dll -r:$(B)/Vte.dll $(wildcard tests/*.cs)
@@ -24,4 +34,4 @@ check: all $(B)/Tests.dll
 clean:
 	rm -rf $(B)
 
-.PHONY: all check clean
+.PHONY: all check clean run-gnome-example
