@@ -38,7 +38,7 @@ run-vte-example: $(B)/TerminalExample.exe
 $(B)/Tests.dll: $(wildcard tests/*.cs) $(B)/Gnome.dll $(B)/Vte.dll
 	$(MCS) -target:library -out:$@ $(GTK_SHARP) $(NUNIT) -r:$(B)/Gnome.dll -r:$(B)/Vte.dll $(wildcard tests/*.cs)
 
-check: all $(B)/Tests.dll
+check: all $(B)/PasswordDialogExample.exe $(B)/TerminalExample.exe $(B)/Tests.dll
 	cd $(B) && GTK_MODULES=gail xvfb-run -a nunit-console -nologo -noshadow -nothread -domain:None -noresult Tests.dll
 
 clean:
