@@ -37,13 +37,14 @@ namespace Vte.Tests {
 		}
 
 		/// <summary>
-		/// Shows the terminal, runs script in its shell and handles events until it has exited.
+		/// Shows the terminal, runs script in its shell and handles events until it has exited; the
+		/// child waits a moment before it exits, so that the terminal reads all of its output first.
 		/// </summary>
 		void Run (string script)
 		{
 			window.ShowAll ();
 			Atk.Object accessible = terminal.Accessible;
-			Assert.Greater (terminal.ForkCommand ("/bin/sh", new string[] {"/bin/sh", "-c", script}, null, null, false, false, false), 0);
+			Assert.Greater (terminal.ForkCommand ("/bin/sh", new string[] {"/bin/sh", "-c", script + "; sleep 0.5"}, null, null, false, false, false), 0);
 			DateTime deadline = DateTime.Now.AddSeconds (10);
 			while (!exited && DateTime.Now < deadline) {
 				if (Gtk.Application.EventsPending ())
@@ -59,7 +60,7 @@ namespace Vte.Tests {
 		{
 			CommitArgs commit = null;
 			terminal.Commit += delegate (object o, CommitArgs args) { commit = args; };
-			Run ("printf '\\033[c'; sleep 0.5");
+			Run ("printf '\\033[c'");
 			StringAssert.StartsWith ("\x1b[?", commit.Text);
 			Assert.AreEqual (commit.Text.Length, commit.Size);
 		}
@@ -95,7 +96,7 @@ namespace Vte.Tests {
 		{
 			int delta = 0;
 			terminal.TextScrolled += delegate (object o, TextScrolledArgs args) { delta += args.Delta; };
-			Run ("seq 1 100; sleep 0.5");
+			Run ("seq 1 100");
 			// The 100 lines and the cursor's line scroll all but the 24 rows of the terminal.
 			Assert.AreEqual (100 + 1 - 24, delta);
 		}
@@ -114,7 +115,7 @@ namespace Vte.Tests {
 			CommitHandler only = delegate { moves++; };
 			terminal.Commit += only;
 			terminal.Commit -= only;
-			Run ("printf '\\033[3;1;2t\\033[c'; sleep 0.5");
+			Run ("printf '\\033[3;1;2t\\033[c'");
 			Assert.AreEqual (0, moves);
 			Assert.AreEqual (1, others);
 		}
