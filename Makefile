@@ -9,16 +9,16 @@ all: $(B)/Gnome.dll $(B)/libgnomeui-2.so $(B)/Vte.dll $(B)/Vte.dll.config
 $(B):
 	mkdir -p $@
 
-$(B)/Gnome.dll: $(wildcard 001_Gnome/src/*.cs) | $(B)
+$(B)/Gnome.dll: $(wildcard src/Gnome/*.cs src/GnomeSharp/*.cs) | $(B)
 	$(MCS) -target:library -out:$@ $(GTK_SHARP) $^
 
 $(B)/libgnomeui-2.so: stubs/gnome-password-dialog.c | $(B)
 	gcc -shared -fPIC -Wall -Wno-deprecated-declarations -o $@ $< $(shell pkg-config --cflags --libs gtk+-2.0)
 
-$(B)/Vte.dll: $(wildcard 002_Vte/src/*/*.cs) | $(B)
+$(B)/Vte.dll: $(wildcard src/Vte/*.cs src/VteSharp/*.cs src/AtkSharp/*.cs) | $(B)
 	$(MCS) -target:library -out:$@ $(GTK_SHARP) $^
 
-$(B)/Vte.dll.config: 002_Vte/Vte.dll.config | $(B)
+$(B)/Vte.dll.config: src/Vte/Vte.dll.config | $(B)
 	cp $< $@
 
 $(B)/PasswordDialogExample.exe: examples/PasswordDialogExample.cs $(B)/Gnome.dll $(B)/libgnomeui-2.so
