@@ -234,9 +234,7 @@ namespace Gnome {
 			get  {
 				// PtrToStringGFree converts the returned buffer and frees it, treating the caller
 				// as owner of the native string, so nothing is left to release here.
-				IntPtr raw_ret = gnome_password_dialog_get_password(Handle);
-				string ret = GLib.Marshaller.PtrToStringGFree(raw_ret);
-				return ret;
+				return GLib.Marshaller.PtrToStringGFree(gnome_password_dialog_get_password(Handle));
 			}
 			set  {
 				// The temporary copy lives only for the duration of the native call, as in the
@@ -276,9 +274,7 @@ namespace Gnome {
 		[GLib.Property ("username")]
 		public string Username {
 			get  {
-				IntPtr raw_ret = gnome_password_dialog_get_username(Handle);
-				string ret = GLib.Marshaller.PtrToStringGFree(raw_ret);
-				return ret;
+				return GLib.Marshaller.PtrToStringGFree(gnome_password_dialog_get_username(Handle));
 			}
 			set  {
 				IntPtr native_username = GLib.Marshaller.StringToPtrGStrdup (value);
@@ -331,9 +327,7 @@ namespace Gnome {
 		[GLib.Property ("domain")]
 		public string Domain {
 			get  {
-				IntPtr raw_ret = gnome_password_dialog_get_domain(Handle);
-				string ret = GLib.Marshaller.PtrToStringGFree(raw_ret);
-				return ret;
+				return GLib.Marshaller.PtrToStringGFree(gnome_password_dialog_get_domain(Handle));
 			}
 			set  {
 				IntPtr native_domain = GLib.Marshaller.StringToPtrGStrdup (value);
@@ -345,9 +339,7 @@ namespace Gnome {
 		[GLib.Property ("new-password")]
 		public string NewPassword {
 			get  {
-				IntPtr raw_ret = gnome_password_dialog_get_new_password(Handle);
-				string ret = GLib.Marshaller.PtrToStringGFree(raw_ret);
-				return ret;
+				return GLib.Marshaller.PtrToStringGFree(gnome_password_dialog_get_new_password(Handle));
 			}
 			set  {
 				IntPtr native_password = GLib.Marshaller.StringToPtrGStrdup (value);
@@ -375,11 +367,9 @@ namespace Gnome {
 		/// </summary>
 		public PasswordDialogRemember Remember {
 			get  {
-				int raw_ret = gnome_password_dialog_get_remember(Handle);
 				// Any int the native side returns is cast directly, with no check that it names a
 				// defined member.
-				PasswordDialogRemember ret = (PasswordDialogRemember) raw_ret;
-				return ret;
+				return (PasswordDialogRemember) gnome_password_dialog_get_remember(Handle);
 			}
 			set  {
 				gnome_password_dialog_set_remember(Handle, (int) value);
@@ -390,15 +380,11 @@ namespace Gnome {
 		/// Passes the native run call's boolean result through unchanged.
 		/// </summary>
 		public bool RunAndBlock() {
-			bool raw_ret = gnome_password_dialog_run_and_block(Handle);
-			bool ret = raw_ret;
-			return ret;
+			return gnome_password_dialog_run_and_block(Handle);
 		}
 
 		public bool AnonSelected() {
-			bool raw_ret = gnome_password_dialog_anon_selected(Handle);
-			bool ret = raw_ret;
-			return ret;
+			return gnome_password_dialog_anon_selected(Handle);
 		}
 
 		/// <summary>
@@ -424,9 +410,7 @@ namespace Gnome {
 		/// </summary>
 		public static new GLib.GType GType { 
 			get {
-				IntPtr raw_ret = gnome_password_dialog_get_type();
-				GLib.GType ret = new GLib.GType(raw_ret);
-				return ret;
+				return new GLib.GType(gnome_password_dialog_get_type());
 			}
 		}
 
