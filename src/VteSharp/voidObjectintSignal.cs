@@ -20,7 +20,7 @@ namespace VteSharp {
 			}
 			// The shared delegate is connected, so native code dispatches back here with this
 			// instance's key.
-			Connect (name, (System.Delegate)_Delegate, connect_flags);
+			Connect (name, _Delegate, connect_flags);
 		}
 
 		static void voidObjectintCallback (IntPtr arg0, int arg1, int key)

@@ -18,7 +18,7 @@ namespace VteSharp {
 				_Delegate = new voidObjectintintDelegate (voidObjectintintCallback);
 			}
 			// Connection reuses the static delegate rather than allocating one per signal.
-			Connect (name, (System.Delegate)_Delegate, connect_flags);
+			Connect (name, _Delegate, connect_flags);
 		}
 
 		static void voidObjectintintCallback (IntPtr arg0, int arg1, int arg2, int key)

@@ -20,7 +20,7 @@ namespace VteSharp {
 			}
 			// The same delegate is connected for each signal name, with the key telling instances
 			// apart.
-			Connect (name, (System.Delegate)_Delegate, connect_flags);
+			Connect (name, _Delegate, connect_flags);
 		}
 
 		static void voidObjectstringuintCallback (IntPtr arg0, string arg1, uint arg2, int key)

@@ -18,7 +18,7 @@ namespace VteSharp {
 				_Delegate = new voidObjectuintuintDelegate (voidObjectuintuintCallback);
 			}
 			// All instances connect the one static delegate with their own key.
-			Connect (name, (System.Delegate)_Delegate, connect_flags);
+			Connect (name, _Delegate, connect_flags);
 		}
 
 		static void voidObjectuintuintCallback (IntPtr arg0, uint arg1, uint arg2, int key)
