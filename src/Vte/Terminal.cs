@@ -79,7 +79,7 @@ namespace Vte {
 		public event Vte.CommitHandler Commit {
 			add {
 				if (!AddToSignal ("commit", value))
-					AfterSignals ["commit"] = new voidObjectstringuintSignal (this, "commit", value, typeof (Vte.CommitArgs), 1);
+					AfterSignals ["commit"] = new voidObjectstringuintSignal (this, "commit", value, typeof (Vte.CommitArgs), (int) GLib.ConnectFlags.After);
 			}
 			remove {
 				RemoveFromSignal ("commit", value);
@@ -90,7 +90,7 @@ namespace Vte {
 		public event Vte.CharSizeChangedHandler CharSizeChanged {
 			add {
 				if (!AddToSignal ("char-size-changed", value))
-					AfterSignals ["char-size-changed"] = new voidObjectuintuintSignal (this, "char-size-changed", value, typeof (Vte.CharSizeChangedArgs), 1);
+					AfterSignals ["char-size-changed"] = new voidObjectuintuintSignal (this, "char-size-changed", value, typeof (Vte.CharSizeChangedArgs), (int) GLib.ConnectFlags.After);
 			}
 			remove {
 				RemoveFromSignal ("char-size-changed", value);
@@ -101,7 +101,7 @@ namespace Vte {
 		public event Vte.MoveWindowHandler MoveWindow {
 			add {
 				if (!AddToSignal ("move-window", value))
-					AfterSignals ["move-window"] = new voidObjectuintuintSignal (this, "move-window", value, typeof (Vte.MoveWindowArgs), 1);
+					AfterSignals ["move-window"] = new voidObjectuintuintSignal (this, "move-window", value, typeof (Vte.MoveWindowArgs), (int) GLib.ConnectFlags.After);
 			}
 			remove {
 				RemoveFromSignal ("move-window", value);
@@ -112,7 +112,7 @@ namespace Vte {
 		public event Vte.ResizeWindowHandler ResizeWindow {
 			add {
 				if (!AddToSignal ("resize-window", value))
-					AfterSignals ["resize-window"] = new voidObjectuintuintSignal (this, "resize-window", value, typeof (Vte.ResizeWindowArgs), 1);
+					AfterSignals ["resize-window"] = new voidObjectuintuintSignal (this, "resize-window", value, typeof (Vte.ResizeWindowArgs), (int) GLib.ConnectFlags.After);
 			}
 			remove {
 				RemoveFromSignal ("resize-window", value);
@@ -126,7 +126,7 @@ namespace Vte {
 		public event Vte.TextScrolledHandler TextScrolled {
 			add {
 				if (!AddToSignal ("text-scrolled", value))
-					AfterSignals ["text-scrolled"] = new voidObjectintSignal (this, "text-scrolled", value, typeof (Vte.TextScrolledArgs), 1);
+					AfterSignals ["text-scrolled"] = new voidObjectintSignal (this, "text-scrolled", value, typeof (Vte.TextScrolledArgs), (int) GLib.ConnectFlags.After);
 			}
 			remove {
 				RemoveFromSignal ("text-scrolled", value);
@@ -137,7 +137,7 @@ namespace Vte {
 		public event Vte.ChildExitedHandler ChildExited {
 			add {
 				if (!AddToSignal ("child-exited", value))
-					AfterSignals ["child-exited"] = new voidObjectSignal (this, "child-exited", value, typeof (Vte.ChildExitedArgs), 1);
+					AfterSignals ["child-exited"] = new voidObjectSignal (this, "child-exited", value, typeof (Vte.ChildExitedArgs), (int) GLib.ConnectFlags.After);
 			}
 			remove {
 				RemoveFromSignal ("child-exited", value);
@@ -146,9 +146,7 @@ namespace Vte {
 
 		public static new GLib.GType GType {
 			get {
-				IntPtr raw_ret = vte_terminal_get_type ();
-				GLib.GType ret = new GLib.GType (raw_ret);
-				return ret;
+				return new GLib.GType (vte_terminal_get_type ());
 			}
 		}
 
