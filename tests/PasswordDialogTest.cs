@@ -1,5 +1,5 @@
 /*
- * G1 to G8: Gnome.PasswordDialog as a caller uses it, over the libgnomeui-2 stand-in.
+ * Gnome.PasswordDialog as a caller uses it, over the libgnomeui-2 stand-in.
  */
 namespace Gnome.Tests {
 	using System;

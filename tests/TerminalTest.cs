@@ -1,5 +1,5 @@
 /*
- * V1 and V2: a Vte.Terminal over Debian's libvte runs a child whose escape sequences, output and
+ * A Vte.Terminal over Debian's libvte runs a child whose escape sequences, output and
  * exit raise each signal for real. Needs GTK_MODULES=gail for text-scrolled.
  */
 namespace Vte.Tests {

@@ -1,5 +1,5 @@
 /*
- * V3: the terminal's enums and flags keep the values native code expects.
+ * The terminal's enums and flags keep the values native code expects.
  */
 namespace Vte.Tests {
 	using NUnit.Framework;
